@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Reflection;
+using System.Globalization;
+
+namespace Library.Log
+{
+    /// <summary>
+    /// Log 訊息格式器
+    /// </summary>
+    internal static class LoggerFormatter
+    {
+        /// <summary>
+        /// Maps each LogLevel to its description. Init builds it once, on first use.
+        /// </summary>
+        private static Dictionary<LogLevel, string> _DictLevelDesc;
+
+        private static void Init()
+        {
+            if (_DictLevelDesc != null)
+                return;
+            _DictLevelDesc = new Dictionary<LogLevel, string>();
+            // Format looks up every level in this map, so a level missing from the list throws
+            // KeyNotFoundException. A repeated enum value makes Add throw.
+            var EnumItemlist = Utils.EnumItem<int>.GetEnumItemList<LogLevel>();
+            foreach (var EnumItem in EnumItemlist)
+                _DictLevelDesc.Add((LogLevel)EnumItem.EnumValue, EnumItem.EnumDesc);
+        }
+
+        /// <summary>
+        /// 格式化 Log 訊息
+        /// </summary>
+        public static string Format(LogDefinition logDefinition, string message)
+        {
+            Init();
+            string StackInfo = "";
+            // true asks for file and line info. GetFileLineNumber returns 0 when no symbol file is
+            // available.
+            StackTrace StackTrace = new StackTrace(true);
+            if (StackTrace.FrameCount > 4)
+            {
+                // Frame 4 is taken as the caller being logged, skipping this method and the logger
+                // layers above it. A change in that call depth reports the wrong method. With 4 or
+                // fewer frames, StackInfo stays empty.
+                StackFrame StackFrame = StackTrace.GetFrame(4);
+                MethodBase MethodBase = StackFrame.GetMethod();
+                if (MethodBase == null)
+                    StackInfo = "Class:None, Method:None, Line:None";
+                else
+                {
+                    if (MethodBase.DeclaringType == null)
+                        StackInfo = string.Format(CultureInfo.InvariantCulture, "Class:None, Method:{0}, Line:{1}", MethodBase.Name, StackFrame.GetFileLineNumber());
+                    else
+                        StackInfo = string.Format(CultureInfo.InvariantCulture, "Class:{0}, Method:{1}, Line:{2}", MethodBase.DeclaringType.Name, MethodBase.Name, StackFrame.GetFileLineNumber());
+                }
+            }
+            // A null or empty message leaves out the last "->" segment.
+            if (string.IsNullOrEmpty(message))
+            {
+                // Produces "time,level->Class:..., Method:..., Line:n->desc" followed by CRLF. The
+                // time has four fraction digits after a ':'.
+                return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss:ffff},{1}->{2}->{3}\r\n",
+                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], StackInfo, logDefinition.LogDesc);
+            }
+            else
+            {
+                return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss:ffff},{1}->{2}->{3}->{4}\r\n",
+                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], StackInfo, logDefinition.LogDesc, message);
+            }
+        }
+
+        /// <summary>
+        /// 格式化 例外訊息
+        /// </summary>
+        public static string Format(Exception exception)
+        {
+            Init();
+            // When an inner exception exists, only that one level is written and the outer
+            // exception's text is dropped.
+            if(exception.InnerException == null)
+                return string.Format(CultureInfo.InvariantCulture, "   {0}\r\n", exception);
+            else
+                return string.Format(CultureInfo.InvariantCulture, "   {0}\r\n",exception.InnerException);
+        }
+    }
+}
