@@ -143,8 +143,9 @@ namespace Library.Linq
             ParameterExpression param = GetParamInstance(dataSource.ElementType);
             MemberExpression member = GetCallExpression(dataSource.ElementType, propertyName);
             // The constant is typed by the runtime type of the value, so that type must match the
-            // property type for the comparison to be built.
-            ConstantExpression constant = Expression.Constant(constantValue, value.GetType());
+            // property type for the comparison to be built; a null value, as Null takes, is an
+            // object constant that Null ignores.
+            ConstantExpression constant = Expression.Constant(constantValue);
             Expression combine = CombineExpression(member, operationSymbol, constant);
             return Expression.Lambda<Func<T, bool>>(combine, param);
         }

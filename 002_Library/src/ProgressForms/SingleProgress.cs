@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors;
-using Library.Common;
 
 namespace Library.ProgressForms
 {

@@ -217,7 +217,7 @@ namespace Library.Utils {
             try {
                 var writer = new XmlTextWriter(stream, Encoding.UTF8);
                 b.WriteObject(writer, entity);
-                stream.Flush();
+                writer.Flush();
                 stream.Seek(0, SeekOrigin.Begin);
                 using (var reader = new StreamReader(stream)) {
                     stream = null;

@@ -203,7 +203,7 @@ namespace Library.Utils
 		[SuppressMessage("Microsoft.Naming",
 			"CA1719:ParameterNamesShouldNotMatchMemberNames",
 			MessageId = "0#")]
-		public static string Format(string format, params object[] args)
+		public static string Format(this string format, params object[] args)
 		{
 			return string.Format(CultureInfo.InvariantCulture, format, args);
 		}

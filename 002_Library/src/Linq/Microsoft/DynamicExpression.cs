@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Dynamic.Core.Parser;
 using System.Linq.Expressions;
 using System.Reflection.Emit;
 using System.Diagnostics.CodeAnalysis;
@@ -22,7 +23,7 @@ namespace Library.Linq.Microsoft
         {
             // No lambda parameters are given to the parser, so the result is a bare expression of
             // resultType, not a lambda.
-            var parser = new ExpressionParser(null, expression, values);
+            var parser = new ExpressionParser(null, expression, values, null);
             return parser.Parse(resultType);
         }
 
@@ -51,7 +52,7 @@ namespace Library.Linq.Microsoft
         /// <returns></returns>
         public static LambdaExpression ParseLambda(ParameterExpression[] parameters, Type resultType, string expression, params object[] values)
         {
-            var parser = new ExpressionParser(parameters, expression, values);
+            var parser = new ExpressionParser(parameters, expression, values, null);
             // The lambda is built over the same array given to the parser, so its parameter count
             // and order follow parameters.
             return Expression.Lambda(parser.Parse(resultType), parameters);

@@ -1,0 +1,9 @@
+namespace Zalroza.Comm.Enumerate
+{
+    /// <summary>
+    /// 网货公司类型
+    /// </summary>
+    public enum CompanyType
+    {
+    }
+}
