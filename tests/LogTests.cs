@@ -12,12 +12,13 @@ namespace Zalroza.Tests
     /// </summary>
     public class LogTests
     {
-        internal static void RunInDomain(CrossAppDomainDelegate action, string dir)
+        internal static void RunInDomain(CrossAppDomainDelegate action, string dir, object extra = null)
         {
             var domain = AppDomain.CreateDomain("log", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 domain.SetData("dir", dir);
+                domain.SetData("extra", extra);
                 domain.DoCallBack(action);
                 AppDomain.CurrentDomain.SetData("console", domain.GetData("console"));
             }

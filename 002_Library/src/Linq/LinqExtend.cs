@@ -109,7 +109,9 @@ namespace Library.Linq
             // Both bounds are inclusive: value1 <= x <= value2.
             Expression<Func<T, bool>> condition1 = dataSource.CreateCondition(propertyName, OperationSymbol.GreaterThanOrEqual, value1);
             Expression<Func<T, bool>> condition2 = dataSource.CreateCondition(propertyName, OperationSymbol.LessThanOrEqual, value2);
-            return condition1.And(condition2);
+            // Both share the element type's parameter, so their bodies are joined directly: And's
+            // Invoke of a lambda on its own parameter sends LINQ to SQL into endless recursion.
+            return Expression.Lambda<Func<T, bool>>(Expression.AndAlso(condition1.Body, condition2.Body), condition1.Parameters);
         }
 
         /// <summary>
