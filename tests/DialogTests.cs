@@ -125,7 +125,7 @@ namespace Zalroza.Tests
                 return cursor;
             }
 
-            public void Leave()
+            public void MouseOut()
             {
                 OnMouseLeave(EventArgs.Empty);
             }
@@ -163,7 +163,7 @@ namespace Zalroza.Tests
                 Assert.Equal(new Rectangle(50, 55, 130, 115), probe.Bounds);
                 Assert.Equal(Cursors.SizeNWSE, probe.Drag(3, 3, -2, -7));
                 Assert.Equal(new Rectangle(45, 45, 135, 125), probe.Bounds);
-                probe.Leave();
+                probe.MouseOut();
                 Assert.Equal(Cursors.Arrow, probe.Cursor);
                 Ui.Close(form);
                 return true;

@@ -105,6 +105,7 @@ namespace Zalroza.Tests
             Assert.Equal(2, rolled.Length);
             Assert.Contains("5xxx", Read(Path.Combine(dir, "roll.txt")));
             Assert.Contains("4xxx", Read(rolled.OrderBy(f => f).Last()));
+            Assert.DoesNotContain("Roll", Read(Path.Combine(dir, "roll.txt.Fatal")));
         }
     }
 }

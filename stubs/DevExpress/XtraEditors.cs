@@ -26,14 +26,37 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// Settings of an editor, applied to its box; BeginInit and EndInit bracket the designer's
-    /// changes.
+    /// Settings of a control; BeginInit and EndInit bracket the designer's changes.
     /// </summary>
-    public class EditProperties : ISupportInitialize
+    public class ControlProperties : ISupportInitialize
+    {
+        private readonly Control _Owner;
+
+        internal ControlProperties(Control owner)
+        {
+            _Owner = owner;
+        }
+
+        public void BeginInit()
+        {
+            _Owner.SuspendLayout();
+        }
+
+        public void EndInit()
+        {
+            _Owner.ResumeLayout();
+        }
+    }
+
+    /// <summary>
+    /// Settings of an editor, applied to its box.
+    /// </summary>
+    public class EditProperties : ControlProperties
     {
         private readonly TextBoxBase _Box;
 
         internal EditProperties(TextBoxBase box)
+            : base(box)
         {
             _Box = box;
         }
@@ -42,16 +65,6 @@ namespace DevExpress.XtraEditors
         {
             get { return _Box.ReadOnly; }
             set { _Box.ReadOnly = value; }
-        }
-
-        public void BeginInit()
-        {
-            _Box.SuspendLayout();
-        }
-
-        public void EndInit()
-        {
-            _Box.ResumeLayout();
         }
     }
 
@@ -147,29 +160,17 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ProgressBarProperties : ISupportInitialize
+    public class ProgressBarProperties : ControlProperties
     {
-        private readonly ProgressBar _Bar;
-
         internal ProgressBarProperties(ProgressBar bar)
+            : base(bar)
         {
-            _Bar = bar;
         }
 
         /// <summary>
         /// Kept only: the Windows Forms bar draws no title.
         /// </summary>
         public bool ShowTitle { get; set; }
-
-        public void BeginInit()
-        {
-            _Bar.SuspendLayout();
-        }
-
-        public void EndInit()
-        {
-            _Bar.ResumeLayout();
-        }
     }
 
     public class ProgressBarControl : ProgressBar
