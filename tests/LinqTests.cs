@@ -129,8 +129,8 @@ namespace Zalroza.Tests
             Assert.Equal(new[] { 2, 3 }, Ids(rows, Filter(Column("Id", OperationSymbol.In, inValue))));
             Assert.Equal(new[] { 1, 3 }, Ids(rows, Filter(Column("Id", OperationSymbol.In, Enums(1, 3)))));
             Assert.Equal(new[] { 2, 4 }, Ids(rows, Filter(Column("Note", OperationSymbol.Null, null))));
-            Assert.Equal(new[] { 2, 3 }, Ids(rows, Filter(Column("Day", OperationSymbol.Between,
-                new BetweenValueDate(new DateTime(2024, 1, 2, 12, 0, 0), new DateTime(2024, 1, 3, 12, 0, 0))))));
+            Assert.Equal(new[] { 3, 4 }, Ids(rows, Filter(Column("Day", OperationSymbol.Between,
+                new BetweenValueDate(new DateTime(2024, 1, 3, 12, 0, 0), new DateTime(2024, 1, 4, 6, 0, 0))))));
             if (sql)
             {
                 Assert.Equal(new[] { 1, 3, 4 }, Ids(rows, Filter(Column("Name", OperationSymbol.Like, "pl"))));

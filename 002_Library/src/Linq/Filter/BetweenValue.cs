@@ -89,8 +89,10 @@ namespace Library.Linq.Filter
         /// <param name="value1">日期</param>
         /// <param name="value2">日期</param>
         public BetweenValueDate(DateTime value1, DateTime value2)
-            : base(value1, value2)
         {
+            // Through the properties, so that the range covers whole days.
+            this.Value1 = value1;
+            this.Value2 = value2;
         }
 
         public new DateTime Value1
