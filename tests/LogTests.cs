@@ -12,7 +12,11 @@ namespace Zalroza.Tests
     /// </summary>
     public class LogTests
     {
-        internal static void RunInDomain(CrossAppDomainDelegate action, string dir, object extra = null)
+        /// <summary>
+        /// Runs the action in a new AppDomain with "dir" and "extra" set, and returns what it set
+        /// as "result".
+        /// </summary>
+        internal static object RunInDomain(CrossAppDomainDelegate action, string dir, object extra = null)
         {
             var domain = AppDomain.CreateDomain("log", null, AppDomain.CurrentDomain.SetupInformation);
             try
@@ -20,7 +24,7 @@ namespace Zalroza.Tests
                 domain.SetData("dir", dir);
                 domain.SetData("extra", extra);
                 domain.DoCallBack(action);
-                AppDomain.CurrentDomain.SetData("console", domain.GetData("console"));
+                return domain.GetData("result");
             }
             finally
             {
@@ -61,15 +65,14 @@ namespace Zalroza.Tests
             catch (NotSupportedException)
             {
             }
-            AppDomain.CurrentDomain.SetData("console", console.ToString());
+            AppDomain.CurrentDomain.SetData("result", console.ToString());
         }
 
         [Fact]
         public void Log_FiltersByLevel_ToConsoleFileAndFatalFile()
         {
             var dir = NewDir();
-            RunInDomain(LogAtError, dir);
-            var console = (string)AppDomain.CurrentDomain.GetData("console");
+            var console = (string)RunInDomain(LogAtError, dir);
             var main = Read(Path.Combine(dir, "log.txt"));
             var fatal = Read(Path.Combine(dir, "log.txt.Fatal"));
 

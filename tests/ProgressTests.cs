@@ -23,12 +23,6 @@ namespace Zalroza.Tests
                 { "MarqueeProgress", ProgressFormBase.MyStartMarqueeProgress },
             };
 
-        private static T Named<T>(Form form, string name) where T : Control
-        {
-            var found = form.Controls.Find(name, true);
-            return found.Length == 0 ? null : (T)found[0];
-        }
-
         [Theory]
         [InlineData("SingleProgress")]
         [InlineData("SingleText")]
@@ -58,13 +52,13 @@ namespace Zalroza.Tests
             {
                 var form = Ui.Find(formName);
                 if (form == null || form.Text != "Copy 2/4") return false;
-                Assert.False(Named<Button>(form, "btnCancel").Visible);
-                var lab = Named<Label>(form, "lab");
+                Assert.False(Ui.Child<Button>(form, "btnCancel").Visible);
+                var lab = Ui.Child<Label>(form, "lab");
                 if (lab != null) Assert.Equal("second line", lab.Text);
-                var pb = Named<ProgressBar>(form, "pb");
+                var pb = Ui.Child<ProgressBar>(form, "pb");
                 if (pb != null) Assert.Equal(formName == "MarqueeProgress" ? ProgressBarStyle.Marquee : ProgressBarStyle.Blocks, pb.Style);
                 if (pb != null && formName != "MarqueeProgress") Assert.Equal(50, pb.Value);
-                var txt = Named<TextBox>(form, "txt");
+                var txt = Ui.Child<TextBox>(form, "txt");
                 if (txt != null) Assert.Equal(new[] { "first line", "second line", "" }, txt.Lines);
                 Assert.Equal(formName.Contains("Text"), lab != null || txt != null);
                 Assert.Equal(formName.Contains("Progress"), pb != null);
@@ -143,7 +137,7 @@ namespace Zalroza.Tests
                 {
                     var form = Ui.Find("ProgressAndSingleText");
                     if (form == null || form.Text != "Long 1/10") return false;
-                    Assert.True(Named<Button>(form, "btnCancel").Visible);
+                    Assert.True(Ui.Child<Button>(form, "btnCancel").Visible);
                     Ui.Close(form);
                     return true;
                 },

@@ -107,9 +107,12 @@ namespace Zalroza.Tests
             return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
         }
 
+        /// <summary>
+        /// The control of that name, or null when the window has none.
+        /// </summary>
         public static T Child<T>(Control parent, string name) where T : Control
         {
-            return parent.Controls.Find(name, true).OfType<T>().Single();
+            return parent.Controls.Find(name, true).OfType<T>().SingleOrDefault();
         }
 
         /// <summary>

@@ -3,7 +3,6 @@
 // that its dialogs and progress windows really open and behave.
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
 
@@ -128,7 +127,7 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        internal TextFormatFlags TextFlags
+        private TextFormatFlags TextFlags
         {
             get
             {
