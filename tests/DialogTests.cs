@@ -104,6 +104,16 @@ namespace Zalroza.Tests
         [Fact]
         public void ShowMemoInputBox_ReturnsTextOnOkOnly()
         {
+            TextBox memo = null;
+            Assert.Equal(new[] { "line one", "line two" }, Ui.Run(() => DialogShow.ShowMemoInputBox("Notes?"),
+                Input("MemoInputDialog", "Notes?", "", (d, txt) => { memo = txt; txt.AppendText("line one"); Ui.Enter(txt); }),
+                () =>
+                {
+                    if (memo.Lines.Length < 2) return false;
+                    memo.AppendText("line two");
+                    Ui.Click(memo.FindForm(), "btnOk");
+                    return true;
+                }).Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
             Assert.Equal("one\r\ntwo", Ui.Run(() => DialogShow.ShowMemoInputBox("Notes?", "Ask", "old"),
                 Input("MemoInputDialog", "Notes?", "old", (d, txt) => { txt.Text = "one\r\ntwo"; Ui.Click(d, "btnOk"); })));
             Assert.Equal("", Ui.Run(() => DialogShow.ShowMemoInputBox("Notes?"),

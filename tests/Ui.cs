@@ -143,6 +143,24 @@ namespace Zalroza.Tests
         }
 
         /// <summary>
+        /// Presses Enter in a control after the current step returns, as the message loop hands on
+        /// a key: the window's dialog keys first, then the control's own key down and character.
+        /// </summary>
+        public static void Enter(Control control)
+        {
+            var wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            control.BeginInvoke((Action)(() =>
+            {
+                var keyDown = Message.Create(control.Handle, 0x100, (IntPtr)Keys.Enter, IntPtr.Zero);
+                if (control.PreProcessControlMessage(ref keyDown) != PreProcessControlState.MessageProcessed)
+                {
+                    wndProc.Invoke(control, new object[] { keyDown });
+                    wndProc.Invoke(control, new object[] { Message.Create(control.Handle, 0x102, (IntPtr)'\r', IntPtr.Zero) });
+                }
+            }));
+        }
+
+        /// <summary>
         /// Presses the button of the open message box with that caption; false while none is
         /// open.
         /// </summary>

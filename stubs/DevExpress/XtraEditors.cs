@@ -88,6 +88,7 @@ namespace DevExpress.XtraEditors
         public MemoEdit()
         {
             Multiline = true;
+            AcceptsReturn = true;
             ScrollBars = ScrollBars.Vertical;
             Properties = new EditProperties(this);
         }
