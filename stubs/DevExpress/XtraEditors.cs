@@ -83,17 +83,14 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class MemoEdit : TextBox
+    public class MemoEdit : TextEdit
     {
         public MemoEdit()
         {
             Multiline = true;
             AcceptsReturn = true;
             ScrollBars = ScrollBars.Vertical;
-            Properties = new EditProperties(this);
         }
-
-        public EditProperties Properties { get; private set; }
     }
 
     public enum LabelAutoSizeMode
