@@ -34,7 +34,7 @@ namespace Zalroza.Tests
                     Assert.StartsWith("inner reason\r\n\r\n", Ui.Child<TextBox>(dialog, "txtDetail").Text);
                     Assert.Contains("ShowErrorDialog_WithException_FoldsItsDetail", Ui.Child<TextBox>(dialog, "txtDetail").Text);
                     collapsed = dialog.Height;
-                    Ui.Click(dialog, "btnDetail");
+                    Ui.Enter(Ui.Child<TextBox>(dialog, "txt"));
                     return true;
                 },
                 () =>

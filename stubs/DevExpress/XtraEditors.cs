@@ -91,6 +91,12 @@ namespace DevExpress.XtraEditors
             AcceptsReturn = true;
             ScrollBars = ScrollBars.Vertical;
         }
+
+        protected override void OnReadOnlyChanged(EventArgs e)
+        {
+            AcceptsReturn = !ReadOnly;
+            base.OnReadOnlyChanged(e);
+        }
     }
 
     public enum LabelAutoSizeMode
