@@ -181,6 +181,11 @@ namespace Zalroza.Tests
                 Assert.Equal(new DateTime(2024, 1, 3), rows[1].Day);
                 Assert.StartsWith("SELECT [t0].[Id], [t0].[Name], [t0].[Day], [t0].[Note]", log.ToString());
                 Assert.Equal(System.Data.ConnectionState.Closed, db.Connection.State);
+
+                // A connection the caller opened stays open.
+                db.Connection.Open();
+                Assert.Equal(3, db.ExecuteQuery<Row>(db.GetTable<Row>().Where(r => r.Id >= 2)).Count);
+                Assert.Equal(System.Data.ConnectionState.Open, db.Connection.State);
             }
         }
 

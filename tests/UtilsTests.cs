@@ -73,6 +73,7 @@ namespace Zalroza.Tests
             Assert.Equal(Fruit.Apple, named[0].EnumValue);
             Assert.Equal("Apple from resource", named[0].EnumDesc);
             Assert.Equal("Pear", named[1].EnumDesc);
+            Assert.Equal(1L, EnumItemLong.GetEnumItemList<Fruit>(manager)[0].EnumValue);
             manager.ReleaseAllResources();
         }
 

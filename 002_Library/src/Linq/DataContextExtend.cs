@@ -38,6 +38,9 @@ namespace Library.Linq
         {
             // GetCommand produces the SQL text and parameters for the query without running it.
             var dbcmd = dataContext.GetCommand(query);
+            // Closed again afterwards only when this call opens it; a connection the caller has
+            // open, e.g. for a transaction, stays open.
+            var behavior = dataContext.Connection.State == System.Data.ConnectionState.Closed ? System.Data.CommandBehavior.CloseConnection : System.Data.CommandBehavior.Default;
             dataContext.OpenConnection();
             if (dataContext.Log != null)
             {//日志记录
@@ -49,9 +52,8 @@ namespace Library.Linq
                     dataContext.Log.WriteLine("-- {0}: {1} {2} (Size = {3}; Prec = {4}; Scale = {5}) [{6}]".Format(item.ParameterName, item.Direction, item.DbType, item.Size, item.Precision, item.Scale, item.Value));
                 }
             }
-            // CloseConnection closes the connection when the reader is disposed, even if it was
-            // already open before this call.
-            using (var reader = dbcmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection))
+            // CloseConnection closes the connection when the reader is disposed.
+            using (var reader = dbcmd.ExecuteReader(behavior))
             {//关闭连接后需要Dispose才能真正关闭
                 // ToList reads every row before the reader is disposed. The lazy Translate result
                 // would read from a closed reader.

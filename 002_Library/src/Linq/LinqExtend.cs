@@ -132,8 +132,9 @@ namespace Library.Linq
             object constantValue;
             if (operationSymbol == OperationSymbol.Like)
             {
-                // Like 语句在值的两侧加上通配符
-                constantValue = SystemExtend.Format("%{0}%", value);
+                // Like 语句在值的两侧加上通配符; the value's own %, _, [ and the escape character ~
+                // are escaped with ~, so they match themselves.
+                constantValue = SystemExtend.Format("%{0}%", SystemExtend.Format("{0}", value).Replace("~", "~~").Replace("%", "~%").Replace("_", "~_").Replace("[", "~["));
             }
             else
             {

@@ -38,12 +38,20 @@ namespace Library.Log
             // true asks for file and line info. GetFileLineNumber returns 0 when no symbol file is
             // available.
             StackTrace StackTrace = new StackTrace(true);
-            if (StackTrace.FrameCount > 4)
+            // The caller being logged is the first frame past the LoggerManager frames nearest this
+            // one, whether it called the three-argument Log or a wrapper overload; frame 4 when no
+            // LoggerManager frame comes first.
+            int Index = 4;
+            for (int i = 1; i < StackTrace.FrameCount && i <= Index; i++)
             {
-                // Frame 4 is taken as the caller being logged, skipping this method and the logger
-                // layers above it. A change in that call depth reports the wrong method. With 4 or
-                // fewer frames, StackInfo stays empty.
-                StackFrame StackFrame = StackTrace.GetFrame(4);
+                MethodBase Method = StackTrace.GetFrame(i).GetMethod();
+                if (Method != null && Method.DeclaringType == typeof(LoggerManager))
+                    Index = i + 1;
+            }
+            // With no frame at Index, StackInfo stays empty.
+            if (StackTrace.FrameCount > Index)
+            {
+                StackFrame StackFrame = StackTrace.GetFrame(Index);
                 MethodBase MethodBase = StackFrame.GetMethod();
                 if (MethodBase == null)
                     StackInfo = "Class:None, Method:None, Line:None";

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
+using System.Threading;
 
 namespace Library.Log
 {
@@ -80,7 +81,9 @@ namespace Library.Log
                 // source.
                 if (_Ins == null)
                 {
-                    _Ins = new LoggerManager();
+                    // Threads that get here together each offer an instance; only the first is
+                    // kept, so every caller gets the same one.
+                    Interlocked.CompareExchange(ref _Ins, new LoggerManager(), null);
                     // A failure to check or create the event source is swallowed so that getting
                     // the logger never throws; later event log writes then fail and are swallowed
                     // as well.

@@ -86,14 +86,14 @@ namespace Library.Utils
 			var list = new List<EnumItem<TType>>();
 			Type type = typeof(TEnum);
 
-			// The direct cast needs TType to be the enum type itself or object, since a boxed enum
-			// does not unbox to its underlying number type.
+			// Converted as in the overload above, so TType may be the enum type, object or a number
+			// type such as long.
 			foreach(var field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public))
 			{
 				var item = new EnumItem<TType>
 					{
 						EnumName = field.Name,
-						EnumValue = (TType)field.GetValue(null),
+						EnumValue = (TType)Convert.ChangeType(field.GetValue(null), typeof(TType), CultureInfo.InvariantCulture),
 						EnumDesc = manager.GetString(SystemExtend.Format("{0}_{1}", type.Name, field.Name)) ?? field.Name
 					};
 

@@ -113,8 +113,10 @@ namespace Library.Utils
         /// </summary>
         public static void MyImageZoomHeightSave(this Image source, int height, string saveFile, ImageFormat imageFormat)
         {
-            Image ret = MyImageZoomHeight(source, height);
-            ret.Save(saveFile, imageFormat);
+            using (Image ret = MyImageZoomHeight(source, height))
+            {
+                ret.Save(saveFile, imageFormat);
+            }
         }
 
         /// <summary>
@@ -149,8 +151,10 @@ namespace Library.Utils
         /// <param name="imageFormat">图片保存格式</param>
         public static void MyImageZoomWidthSave(this Image source, int width, string saveFile, ImageFormat imageFormat)
         {
-            Image ret = MyImageZoomWidth(source, width);
-            ret.Save(saveFile, imageFormat);
+            using (Image ret = MyImageZoomWidth(source, width))
+            {
+                ret.Save(saveFile, imageFormat);
+            }
         }
 
         /// <summary>

@@ -84,9 +84,9 @@ namespace Library.Linq.Microsoft
             // list get one type, not two.
             lock (_Classes)
             {
-                // The key is each property's name and the short name of its type, in the given
-                // order, e.g. Id=Int32, Name=String.
-                var signature = new Signature(properties.Select(dp => dp.PropertyName + '=' + dp.PropertyType.Name).ToArray());
+                // The key is each property's name and the assembly-qualified name of its type, in
+                // the given order, so that e.g. int? and DateTime? (both Nullable`1) differ.
+                var signature = new Signature(properties.Select(dp => dp.PropertyName + '=' + dp.PropertyType.AssemblyQualifiedName).ToArray());
                 Type type;
                 if (!_Classes.TryGetValue(signature, out type))
                 {
