@@ -28,10 +28,10 @@ namespace Library.Dialogs
         internal DevExpress.XtraEditors.MemoEdit txtDetail;
 
         /// <summary>
-        /// h is the collapsed form height and d the expanded one.
+        /// collapsedHeight is the collapsed form height and expandedHeight the expanded one.
         /// </summary>
-        private int h;
-        private int d;
+        private int collapsedHeight;
+        private int expandedHeight;
 
         protected override void Dispose(bool disposing)
         {
@@ -119,10 +119,10 @@ namespace Library.Dialogs
         internal ExpectionDialog()
         {
             InitializeComponent();
-            h = this.Height;
+            collapsedHeight = this.Height;
             // Client height 141 + 111 = 252, which reaches past txtDetail's bottom edge at 144 +
             // 96 = 240.
-            d = h + 111;
+            expandedHeight = collapsedHeight + 111;
 
         }
         //-----------------------------------------------------
@@ -132,16 +132,17 @@ namespace Library.Dialogs
         /// </summary>
         private void btnDetail_Click(object sender, System.EventArgs e)
         {
-            // Only an exact match with h counts as collapsed. Any other height collapses on click.
-            if (Height == h)
+            // Only an exact match with collapsedHeight counts as collapsed. Any other height
+            // collapses on click.
+            if (Height == collapsedHeight)
             {
-                this.Height = d;
+                this.Height = expandedHeight;
                 // The detail box is enabled only while the form is expanded.
                 this.txtDetail.Enabled = true;
             }
             else
             {
-                this.Height = h;
+                this.Height = collapsedHeight;
                 this.txtDetail.Enabled = false;
             }
         }

@@ -23,9 +23,9 @@ namespace Library.Log
             _DictLevelDesc = new Dictionary<LogLevel, string>();
             // Format looks up every level in this map, so a level missing from the list throws
             // KeyNotFoundException. A repeated enum value makes Add throw.
-            var EnumItemlist = Utils.EnumItem<int>.GetEnumItemList<LogLevel>();
-            foreach (var EnumItem in EnumItemlist)
-                _DictLevelDesc.Add((LogLevel)EnumItem.EnumValue, EnumItem.EnumDesc);
+            var enumItems = Utils.EnumItem<int>.GetEnumItemList<LogLevel>();
+            foreach (var enumItem in enumItems)
+                _DictLevelDesc.Add((LogLevel)enumItem.EnumValue, enumItem.EnumDesc);
         }
 
         /// <summary>
@@ -34,33 +34,33 @@ namespace Library.Log
         public static string Format(LogDefinition logDefinition, string message)
         {
             Init();
-            string StackInfo = "";
+            string stackInfo = "";
             // true asks for file and line info. GetFileLineNumber returns 0 when no symbol file is
             // available.
-            StackTrace StackTrace = new StackTrace(true);
+            StackTrace stackTrace = new StackTrace(true);
             // The caller being logged is the first frame past the LoggerManager frames nearest this
             // one, whether it called the three-argument Log or a wrapper overload; frame 4 when no
             // LoggerManager frame comes first.
-            int Index = 4;
-            for (int i = 1; i < StackTrace.FrameCount && i <= Index; i++)
+            int index = 4;
+            for (int i = 1; i < stackTrace.FrameCount && i <= index; i++)
             {
-                MethodBase Method = StackTrace.GetFrame(i).GetMethod();
-                if (Method != null && Method.DeclaringType == typeof(LoggerManager))
-                    Index = i + 1;
+                MethodBase method = stackTrace.GetFrame(i).GetMethod();
+                if (method != null && method.DeclaringType == typeof(LoggerManager))
+                    index = i + 1;
             }
-            // With no frame at Index, StackInfo stays empty.
-            if (StackTrace.FrameCount > Index)
+            // With no frame at index, stackInfo stays empty.
+            if (stackTrace.FrameCount > index)
             {
-                StackFrame StackFrame = StackTrace.GetFrame(Index);
-                MethodBase MethodBase = StackFrame.GetMethod();
-                if (MethodBase == null)
-                    StackInfo = "Class:None, Method:None, Line:None";
+                StackFrame stackFrame = stackTrace.GetFrame(index);
+                MethodBase methodBase = stackFrame.GetMethod();
+                if (methodBase == null)
+                    stackInfo = "Class:None, Method:None, Line:None";
                 else
                 {
-                    if (MethodBase.DeclaringType == null)
-                        StackInfo = string.Format(CultureInfo.InvariantCulture, "Class:None, Method:{0}, Line:{1}", MethodBase.Name, StackFrame.GetFileLineNumber());
+                    if (methodBase.DeclaringType == null)
+                        stackInfo = string.Format(CultureInfo.InvariantCulture, "Class:None, Method:{0}, Line:{1}", methodBase.Name, stackFrame.GetFileLineNumber());
                     else
-                        StackInfo = string.Format(CultureInfo.InvariantCulture, "Class:{0}, Method:{1}, Line:{2}", MethodBase.DeclaringType.Name, MethodBase.Name, StackFrame.GetFileLineNumber());
+                        stackInfo = string.Format(CultureInfo.InvariantCulture, "Class:{0}, Method:{1}, Line:{2}", methodBase.DeclaringType.Name, methodBase.Name, stackFrame.GetFileLineNumber());
                 }
             }
             // A null or empty message leaves out the last "->" segment.
@@ -69,12 +69,12 @@ namespace Library.Log
                 // Produces "time,level->Class:..., Method:..., Line:n->desc" followed by CRLF. The
                 // time has four fraction digits after a ':'.
                 return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss:ffff},{1}->{2}->{3}\r\n",
-                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], StackInfo, logDefinition.LogDesc);
+                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], stackInfo, logDefinition.LogDesc);
             }
             else
             {
                 return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss:ffff},{1}->{2}->{3}->{4}\r\n",
-                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], StackInfo, logDefinition.LogDesc, message);
+                    DateTime.Now, _DictLevelDesc[logDefinition.LogLevel], stackInfo, logDefinition.LogDesc, message);
             }
         }
 

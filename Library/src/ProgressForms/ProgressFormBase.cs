@@ -18,7 +18,7 @@ namespace Library.ProgressForms
 
 		private WorkStartInfo _StartInfo;
 
-		private bool _IsOne;
+		private bool _ShowSecondIcon;
 
 		private bool _IsSystemCall;
 
@@ -130,8 +130,8 @@ namespace Library.ProgressForms
 		private void ti_Tick(object sender, EventArgs e)
 		{
 			// Swaps two icons every second to make the window icon blink while work runs.
-			Icon = _IsOne ? ResGlobal.Progress2 : ResGlobal.Progress1;
-			_IsOne = !_IsOne;
+			Icon = _ShowSecondIcon ? ResGlobal.Progress2 : ResGlobal.Progress1;
+			_ShowSecondIcon = !_ShowSecondIcon;
 		}
 
 		private void ProgressFormBase_FormClosing(object sender, FormClosingEventArgs e)

@@ -44,13 +44,13 @@ namespace Library.Remoting
 				throw new NotSupportedException();
 			}
 
-			public IMessage SyncProcessMessage(IMessage reqMsg)
+			public IMessage SyncProcessMessage(IMessage replyMsg)
 			{
 				Stream stream = null;
 				// The state from the request hook is carried to the response hook; no stream is
 				// available for replies.
-				_ParentSink.ProcessResponse(reqMsg, null, ref stream, _State);
-				return NextSink.SyncProcessMessage(reqMsg);
+				_ParentSink.ProcessResponse(replyMsg, null, ref stream, _State);
+				return NextSink.SyncProcessMessage(replyMsg);
 			}
 
 
@@ -78,16 +78,16 @@ namespace Library.Remoting
 		public IMessageCtrl AsyncProcessMessage(IMessage msg, IMessageSink replySink)
 		{
 			Stream stream = null;
-			object obj = null;
+			object state = null;
 
 			// The request hook runs before forwarding, so it may change the message or set state
 			// for the reply.
-			ProcessRequest(msg, null, ref stream, ref obj);
+			ProcessRequest(msg, null, ref stream, ref state);
 
-			var res = new ReplySink(replySink, this, obj);
+			var reply = new ReplySink(replySink, this, state);
 
 			// NextSink must have been set through SetNextSink, or this throws.
-			return NextSink.AsyncProcessMessage(msg, res);
+			return NextSink.AsyncProcessMessage(msg, reply);
 		}
 
 		/// <summary>
@@ -100,17 +100,17 @@ namespace Library.Remoting
 		public IMessage SyncProcessMessage(IMessage msg)
 		{
 			Stream stream = null;
-			object obj = null;
+			object state = null;
 
-			ProcessRequest(msg, null, ref stream, ref obj);
+			ProcessRequest(msg, null, ref stream, ref state);
 
 			// The response hook receives the reply, not the request, with the same state object.
-			var res = NextSink.SyncProcessMessage(msg);
+			var response = NextSink.SyncProcessMessage(msg);
 			//Ignore the request stream.
 			stream = null;
-			ProcessResponse(res, null, ref stream, obj);
+			ProcessResponse(response, null, ref stream, state);
 
-			return res;
+			return response;
 		}
 
 

@@ -72,10 +72,10 @@ namespace Library.Utils {
         }
 
         // 记录鼠标按下时的点位置，用于控件的移动和调整大小使用
-        private Point p = new Point();
+        private Point m_MouseDownPoint = new Point();
 
         // 记录鼠标按下后移动时的前一个点位置，用于控件的调整大小使用
-        private Point p1 = new Point();
+        private Point m_LastMovePoint = new Point();
 
         private ControlMoveAndDraw(Control control, bool allowMove) {
             this.AllowMove = allowMove;
@@ -95,8 +95,8 @@ namespace Library.Utils {
         }
 
         private void MouseDown(object sender, MouseEventArgs e) {
-            this.p = new Point(e.X, e.Y);
-            this.p1 = new Point(e.X, e.Y);
+            this.m_MouseDownPoint = new Point(e.X, e.Y);
+            this.m_LastMovePoint = new Point(e.X, e.Y);
         }
 
         private void MouseLeave(object sender, EventArgs e) {
@@ -178,74 +178,74 @@ namespace Library.Utils {
                     break;
 
                 case EnumMousePointPosition.MouseSizeRight:
-                    control.Size = new Size(control.Width + e.X - this.p1.X, control.Height);
-                    this.p1 = new Point(e.X, e.Y);
+                    control.Size = new Size(control.Width + e.X - this.m_LastMovePoint.X, control.Height);
+                    this.m_LastMovePoint = new Point(e.X, e.Y);
                     break;
 
                 case EnumMousePointPosition.MouseSizeLeft:
-                    control.Location = new Point(control.Left + e.X - this.p.X, control.Top);
-                    control.Size = new Size(control.Width - (e.X - this.p.X), control.Height);
+                    control.Location = new Point(control.Left + e.X - this.m_MouseDownPoint.X, control.Top);
+                    control.Size = new Size(control.Width - (e.X - this.m_MouseDownPoint.X), control.Height);
                     break;
 
                 case EnumMousePointPosition.MouseSizeBottom:
-                    control.Size = new Size(control.Width, control.Height + e.Y - this.p1.Y);
-                    this.p1 = new Point(e.X, e.Y);
+                    control.Size = new Size(control.Width, control.Height + e.Y - this.m_LastMovePoint.Y);
+                    this.m_LastMovePoint = new Point(e.X, e.Y);
                     break;
 
                 case EnumMousePointPosition.MouseSizeTop:
-                    control.Location = new Point(control.Left, control.Top + (e.Y - this.p.Y));
-                    control.Size = new Size(control.Width, control.Height - (e.Y - this.p.Y));
+                    control.Location = new Point(control.Left, control.Top + (e.Y - this.m_MouseDownPoint.Y));
+                    control.Size = new Size(control.Width, control.Height - (e.Y - this.m_MouseDownPoint.Y));
                     break;
 
                 case EnumMousePointPosition.MouseSizeTopLeft:
-                    control.Location = new Point(control.Left + e.X - this.p.X, control.Top + (e.Y - this.p.Y));
-                    control.Size = new Size(control.Width - (e.X - this.p.X), control.Height - (e.Y - this.p.Y));
+                    control.Location = new Point(control.Left + e.X - this.m_MouseDownPoint.X, control.Top + (e.Y - this.m_MouseDownPoint.Y));
+                    control.Size = new Size(control.Width - (e.X - this.m_MouseDownPoint.X), control.Height - (e.Y - this.m_MouseDownPoint.Y));
                     break;
 
                 case EnumMousePointPosition.MouseSizeTopRight:
-                    control.Location = new Point(control.Left, control.Top + (e.Y - this.p.Y));
-                    control.Size = new Size(control.Width + (e.X - this.p1.X), control.Height - (e.Y - this.p.Y));
-                    this.p1 = new Point(e.X, e.Y);
+                    control.Location = new Point(control.Left, control.Top + (e.Y - this.m_MouseDownPoint.Y));
+                    control.Size = new Size(control.Width + (e.X - this.m_LastMovePoint.X), control.Height - (e.Y - this.m_MouseDownPoint.Y));
+                    this.m_LastMovePoint = new Point(e.X, e.Y);
                     break;
 
                 case EnumMousePointPosition.MouseSizeBottomLeft:
-                    control.Location = new Point(control.Left + e.X - this.p.X, control.Top);
-                    control.Size = new Size(control.Width - (e.X - this.p.X), control.Height + e.Y - this.p1.Y);
-                    this.p1 = new Point(e.X, e.Y);
+                    control.Location = new Point(control.Left + e.X - this.m_MouseDownPoint.X, control.Top);
+                    control.Size = new Size(control.Width - (e.X - this.m_MouseDownPoint.X), control.Height + e.Y - this.m_LastMovePoint.Y);
+                    this.m_LastMovePoint = new Point(e.X, e.Y);
                     break;
 
                 case EnumMousePointPosition.MouseSizeBottomRight:
-                    control.Size = new Size(control.Width + e.X - this.p1.X, control.Height + e.Y - this.p1.Y);
-                    this.p1 = new Point(e.X, e.Y);
+                    control.Size = new Size(control.Width + e.X - this.m_LastMovePoint.X, control.Height + e.Y - this.m_LastMovePoint.Y);
+                    this.m_LastMovePoint = new Point(e.X, e.Y);
                     break;
 
                 case EnumMousePointPosition.MouseDrag:
                     if (this.AllowMove) {
-                        control.Location = new Point(control.Left + e.X - this.p.X, control.Top + e.Y - this.p.Y);
+                        control.Location = new Point(control.Left + e.X - this.m_MouseDownPoint.X, control.Top + e.Y - this.m_MouseDownPoint.Y);
                     }
                     break;
             }
         }
 
-        private static EnumMousePointPosition MousePointPosition(Size Size, MouseEventArgs e) {
+        private static EnumMousePointPosition MousePointPosition(Size size, MouseEventArgs e) {
             int GripWidth = 8;
-            if (e.X >= -GripWidth & e.X <= Size.Width & e.Y >= -GripWidth & e.Y <= Size.Height) {
+            if (e.X >= -GripWidth & e.X <= size.Width & e.Y >= -GripWidth & e.Y <= size.Height) {
                 if (e.X < GripWidth) {
                     if (e.Y < GripWidth) {
                         return EnumMousePointPosition.MouseSizeTopLeft;
                     } else {
-                        if (e.Y >= GripWidth && e.Y > -GripWidth + Size.Height) {
+                        if (e.Y >= GripWidth && e.Y > -GripWidth + size.Height) {
                             return EnumMousePointPosition.MouseSizeBottomLeft;
                         } else {
                             return EnumMousePointPosition.MouseSizeLeft;
                         }
                     }
                 } else {
-                    if (e.X > -GripWidth + Size.Width) {
+                    if (e.X > -GripWidth + size.Width) {
                         if (e.Y < GripWidth) {
                             return EnumMousePointPosition.MouseSizeTopRight;
                         } else {
-                            if (e.Y > -GripWidth + Size.Height) {
+                            if (e.Y > -GripWidth + size.Height) {
                                 return EnumMousePointPosition.MouseSizeBottomRight;
                             } else {
                                 return EnumMousePointPosition.MouseSizeRight;
@@ -255,7 +255,7 @@ namespace Library.Utils {
                         if (e.Y < GripWidth) {
                             return EnumMousePointPosition.MouseSizeTop;
                         } else {
-                            if (e.Y > -GripWidth + Size.Height) {
+                            if (e.Y > -GripWidth + size.Height) {
                                 return EnumMousePointPosition.MouseSizeBottom;
                             } else {
                                 return EnumMousePointPosition.MouseDrag;

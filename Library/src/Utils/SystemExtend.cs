@@ -123,8 +123,8 @@ namespace Library.Utils
 				// A fresh channel name avoids a name clash with channels already registered.
 				props.Add("name", Guid.NewGuid().ToString("N"));
 				props.Add("port", portBeCheck);
-				IChannel myport = new TcpServerChannel(props, new BinaryServerFormatterSinkProvider());
-				ChannelServices.RegisterChannel(myport, false);
+				IChannel channel = new TcpServerChannel(props, new BinaryServerFormatterSinkProvider());
+				ChannelServices.RegisterChannel(channel, false);
 				return false;
 			}
 			catch(Exception)

@@ -29,10 +29,10 @@ namespace Library.Linq.Filter
         /// </summary>
         public override string ToString()
         {
-            StringBuilder SB = new StringBuilder();
-            SB.AppendFormat("Value1:{0}, ", Value1);
-            SB.AppendFormat("Value2:{0}, ", Value2);
-            return SB.ToString();
+            StringBuilder sb = new StringBuilder();
+            sb.AppendFormat("Value1:{0}, ", Value1);
+            sb.AppendFormat("Value2:{0}, ", Value2);
+            return sb.ToString();
         }
 
     }

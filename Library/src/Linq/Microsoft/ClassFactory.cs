@@ -107,7 +107,7 @@ namespace Library.Linq.Microsoft
         {
             //构造一个全新的类型
             TypeBuilder tb = _ModuleBuilder.DefineType(
-                @"Library.Linq.Microsoft.Dynamic" + Interlocked.Increment(ref _ThreadCount),
+                @"Library.Linq.Microsoft.Dynamic" + Interlocked.Increment(ref _ClassCount),
                 TypeAttributes.Class | TypeAttributes.NotPublic | TypeAttributes.Sealed, null);
 
             //可以开始构造字段
@@ -124,6 +124,6 @@ namespace Library.Linq.Microsoft
         /// <summary>
         /// 已构造的动态类型计数，用于生成类型名称
         /// </summary>
-        static int _ThreadCount;
+        static int _ClassCount;
     }
 }
