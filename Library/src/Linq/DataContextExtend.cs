@@ -34,7 +34,7 @@ namespace Library.Linq
         /// <param name="query">查询</param>
         /// <returns>返回一个数组</returns>
         [SuppressMessage("Microsoft.Design", "CA1004:GenericMethodsShouldProvideTypeParameter")]
-        public static IList<T> ExecuteQuery<T>(this DataContext dataContext, System.Linq.IQueryable query)
+        public static IList<T> ExecuteQuery<T>(this DataContext dataContext, IQueryable query)
         {
             // GetCommand produces the SQL text and parameters for the query without running it.
             var dbcmd = dataContext.GetCommand(query);

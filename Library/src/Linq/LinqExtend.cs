@@ -273,7 +273,7 @@ namespace Library.Linq
         {
             // Invoke applies expr2 to expr1's parameters, so the two lambdas need not share a
             // parameter object; the result keeps expr1's parameters.
-            InvocationExpression invokeExpr = Expression.Invoke(expr2, from f in expr1.Parameters select (Expression)f);
+            InvocationExpression invokeExpr = Expression.Invoke(expr2, expr1.Parameters);
 
             //构造$t=>t.CategoryId.Equals(2)&&(t.ProductName=="Car")或者$t=>t.CategoryId.Equals(2)||(t.ProductName=="Car") 
             return Expression.Lambda<Func<T, bool>>(Expression.AndAlso(expr1.Body, invokeExpr), expr1.Parameters);
@@ -286,7 +286,7 @@ namespace Library.Linq
         /// </summary>
         public static Expression<Func<T, bool>> Or<T>(this Expression<Func<T, bool>> expr1, Expression<Func<T, bool>> expr2)
         {
-            InvocationExpression invokeExpr = Expression.Invoke(expr2, from f in expr1.Parameters select (Expression)f);
+            InvocationExpression invokeExpr = Expression.Invoke(expr2, expr1.Parameters);
 
             //构造$t=>t.CategoryId.Equals(2)&&(t.ProductName=="Car")或者$t=>t.CategoryId.Equals(2)||(t.ProductName=="Car") 
             return Expression.Lambda<Func<T, bool>>(Expression.OrElse(expr1.Body, invokeExpr), expr1.Parameters);
@@ -317,15 +317,12 @@ namespace Library.Linq
             // A SortInfo value of true means ascending.
             string methodName = isAsc ? "OrderBy" : "OrderByDescending";
 
-            MethodCallExpression callExpression
-                = Expression.Call(
+            return Expression.Call(
                     typeof(Queryable), methodName,
                     new Type[] { objectType, matchProperty.Type },
                     expression,
                     Expression.Lambda(matchProperty, param)
                     );
-
-            return callExpression;
         }
 
         private static Expression BuildOrderByCallExpression(IQueryable iQueryable, SortInfo sortInfo, Type objectType)
@@ -352,8 +349,7 @@ namespace Library.Linq
             // An empty SortInfo leaves the expression unchanged, so the query keeps its existing
             // order.
             Expression callExpression = BuildOrderByCallExpression(iQueryable, sortInfo, typeof(T));
-            IQueryable<T> query = iQueryable.Provider.CreateQuery<T>(callExpression);
-            return query;
+            return iQueryable.Provider.CreateQuery<T>(callExpression);
         }
 
         #endregion

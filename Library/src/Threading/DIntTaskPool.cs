@@ -32,7 +32,6 @@ namespace Library.Threading
             _Sem.Dispose();
             _Sem = null;
             _Queue.Clear();
-            return;
         }
         public void Dispose()
         {
@@ -47,8 +46,7 @@ namespace Library.Threading
             _Sem.Wait();
             lock (_Queue)
             {
-                int t_ReturnValue = _Queue.Dequeue();
-                return t_ReturnValue;
+                return _Queue.Dequeue();
             }
         }
         public void Set(int value)

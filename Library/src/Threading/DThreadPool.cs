@@ -70,14 +70,12 @@ namespace Library.Threading
             // Blocks with no timeout until a thread is free. With threadCount 0, this waits until
             // a ThreadGiveBack releases the semaphore.
             _Sem.Wait();//等待线程池改变
-            T th;
             lock (this)
             {
                 // Queue<T> is not thread-safe, so it shares the lock on this with
                 // T_ThreadGiveBack.
-                th = _Queue.Dequeue();
+                return _Queue.Dequeue();
             }
-            return th;
         }
 
         /// <summary>

@@ -58,8 +58,7 @@ namespace Library.Linq.Microsoft
         {
             // Returns only the message and index. Unlike Exception.ToString, it has no type name
             // or stack trace.
-            string Format = "{0} (at index {1})";
-            return SystemExtend.Format(Format, Message, position);
+            return "{0} (at index {1})".Format(Message, position);
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Zalroza.WHInterface
         /// <param name="accountName">账户名称</param>
         /// <param name="accountPassword">账户密码</param>
         /// <returns>上网登陆对象</returns>
-        OutLoginModel DoOutLogin(Zalroza.Comm.Enumerate.CompanyType company, string webAddress, string accountName, string accountPassword, OutLoginProxy proxy);
+        OutLoginModel DoOutLogin(CompanyType company, string webAddress, string accountName, string accountPassword, OutLoginProxy proxy);
 
         /// <summary>
         /// 通过POST方式登录
@@ -25,7 +25,7 @@ namespace Zalroza.WHInterface
         /// <param name="contentType">默认表单方式提交</param>
         /// <param name="postData">string.Format("&username={0}&password={1}",accountName,accountPassword)
         /// 通常登录POST提交数据时,名称会有不同(ASP.NET_SessionId={0}&txtUserName={1}&txtPassWord={2}&btnLogin.x=-759&btnLogin.y=-388)</param>
-        OutLoginModel DoOutLoginByPost(Zalroza.Comm.Enumerate.CompanyType company, string webAddress, string accountName, string accountPassword, IList<KeyValuePair<string, string>> headers, string contentType = "application/x-www-form-urlencoded", byte[] postData = null, OutLoginProxy proxy = null);
+        OutLoginModel DoOutLoginByPost(CompanyType company, string webAddress, string accountName, string accountPassword, IList<KeyValuePair<string, string>> headers, string contentType = "application/x-www-form-urlencoded", byte[] postData = null, OutLoginProxy proxy = null);
 
         /// <summary>
         /// 退出
