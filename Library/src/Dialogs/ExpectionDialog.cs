@@ -28,7 +28,7 @@ namespace Library.Dialogs
         internal DevExpress.XtraEditors.MemoEdit txtDetail;
 
         /// <summary>
-        /// collapsedHeight is the collapsed form height and expandedHeight the expanded one.
+        /// The form's height with the detail folded away, and with it shown.
         /// </summary>
         private int collapsedHeight;
         private int expandedHeight;
